@@ -262,8 +262,17 @@ public class CloneBehaviour : MonoBehaviour
     {
         Destroy(gameObject);
     }
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        OnTriggerStay2D(collision);
+    }
     private void OnTriggerStay2D(Collider2D collision)
     {
+        // A clone that is not rising lands on the ground tile it touches.
+        if (collision.tag == "Ground" && dy[conta] <= 0)
+        {
+            grounded = true;
+        }
         if (collision.gameObject.layer == 10)
         {
             colide = collision.gameObject;
@@ -272,6 +281,10 @@ public class CloneBehaviour : MonoBehaviour
     }
     private void OnTriggerExit2D(Collider2D collision)
     {
+        if (collision.tag == "Ground")
+        {
+            grounded = false;
+        }
         if (collision.gameObject.layer == 10)
         {
             // colide is kept after exit; movement stays unblocked because movePermition is true.

@@ -434,6 +434,8 @@ public class GameController : MonoBehaviour
         for (int i = 0; i < conta; i++)
         {
             cloni[i].GetComponent<PlayerFrontCheck>().powerString = power;
+            cloni[i].GetComponent<CloneBehaviour>().tornado = power == "PowerTornado";
+            cloni[i].GetComponent<CloneBehaviour>().tornadoPosition = tornado;
         }
 
     }

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AutoBehaviour : MonoBehaviour
+{
+    public void DestroyAuto()
+    {
+        Destroy(gameObject);
+    }
+}

@@ -1,0 +1,20 @@
+// Stand-in for Unity's ad service (UnityEngine.Advertisements). No ads are served here: the
+// stand-in is always ready and reports each shown ad as watched to the end (ShowResult.Finished).
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback;
+    }
+
+    public static class Advertisement
+    {
+        public static bool IsReady() => true;
+
+        public static void Show(string placementId, ShowOptions options) => options?.resultCallback?.Invoke(ShowResult.Finished);
+    }
+}
