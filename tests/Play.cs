@@ -39,9 +39,13 @@ public sealed class Play : IDisposable
 
     public static string Text(string name) => Find(name).GetComponent<UnityEngine.UI.Text>()?.text ?? Find(name).GetComponent<TMPro.TextMeshProUGUI>().text;
 
-    /// <summary>Starts a run and clears the level's hazards, so what a test lays is all there is.</summary>
+    /// <summary>
+    /// Starts a run after clearing what the first platform laid in the menu, so what a test lays is
+    /// all there is for the next 10 units.
+    /// </summary>
     public void StartRun(int frames = 5)
     {
+        Run("frames 10");
         Clear();
         Run("press GameController Inizia", "frames " + frames);
     }
