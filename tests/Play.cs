@@ -37,17 +37,21 @@ public sealed class Play : IDisposable
 
     public static GameObject Find(string name) => Engine.Find(name);
 
+    public static GameObject[] Children(GameObject go) => Engine.Scene.Where(o => o.transform.parent == go.transform).ToArray();
+
+    public static GameObject Child(GameObject go, string name) => Children(go).Single(o => o.name == name);
+
     public static string Text(string name) => Find(name).GetComponent<UnityEngine.UI.Text>()?.text ?? Find(name).GetComponent<TMPro.TextMeshProUGUI>().text;
 
     /// <summary>
     /// Starts a run after clearing what the first platform laid in the menu, so what a test lays is
-    /// all there is for the next 10 units.
+    /// all there is for the next 10 units. The clips played so far are shown.
     /// </summary>
     public void StartRun(int frames = 5)
     {
         Run("frames 10");
         Clear();
-        Run("press GameController Inizia", "frames " + frames);
+        Run("press GameController Inizia", "frames " + frames, "show");
     }
 
     public static void Clear()
