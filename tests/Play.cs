@@ -70,7 +70,7 @@ public sealed class Play : IDisposable
 
     public void Dispose()
     {
-        Directory.Delete(Folder, true);
+        if (Directory.Exists(Folder)) Directory.Delete(Folder, true);
         Assert.Empty(Engine.Errors);
     }
 }
