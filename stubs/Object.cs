@@ -28,15 +28,14 @@ namespace UnityEngine
 
         public override int GetHashCode() => base.GetHashCode();
 
-        /// <summary>Copies the whole tree of a GameObject (or of a component's object).</summary>
+        /// <summary>Copies the whole tree of a GameObject.</summary>
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject source = original is Component c ? c.gameObject : (GameObject)(Object)original;
-            GameObject copy = Engine.Copy(source);
-            copy.name = source.name + "(Clone)";
+            GameObject copy = Engine.Copy((GameObject)(Object)original);
+            copy.name = original.name + "(Clone)";
             copy.transform.position = position;
             copy.transform.localEulerAngles = rotation.euler;
-            return original is Component ? (T)(Object)copy.components.First(k => k.GetType() == original.GetType()) : (T)(Object)copy;
+            return (T)(Object)copy;
         }
 
         /// <summary>Destroys a GameObject and its children at the end of the frame.</summary>

@@ -13,8 +13,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-
-        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
     public struct Vector2
@@ -29,22 +27,16 @@ namespace UnityEngine
     /// <summary>A rotation, made from Euler angles in Unity's order (z, then x, then y).</summary>
     public struct Quaternion
     {
-        public float x, y, z, w;
+        public float z;
         internal Vector3 euler;
 
         internal static Quaternion Euler(Vector3 e)
         {
             double r = Math.PI / 360.0;
-            double cx = Math.Cos(e.x * r), sx = Math.Sin(e.x * r);
-            double cy = Math.Cos(e.y * r), sy = Math.Sin(e.y * r);
-            double cz = Math.Cos(e.z * r), sz = Math.Sin(e.z * r);
             return new Quaternion
             {
                 euler = e,
-                x = (float)(cy * sx * cz + sy * cx * sz),
-                y = (float)(sy * cx * cz - cy * sx * sz),
-                z = (float)(cy * cx * sz - sy * sx * cz),
-                w = (float)(cy * cx * cz + sy * sx * sz),
+                z = (float)(Math.Cos(e.y * r) * Math.Cos(e.x * r) * Math.Sin(e.z * r) - Math.Sin(e.y * r) * Math.Sin(e.x * r) * Math.Cos(e.z * r)),
             };
         }
     }
@@ -61,8 +53,6 @@ namespace UnityEngine
             t = Math.Clamp(t, 0f, 1f);
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
-
-        public override string ToString() => $"RGBA({r:0.00}, {g:0.00}, {b:0.00}, {a:0.00})";
     }
 
     public struct Color32

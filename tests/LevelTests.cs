@@ -80,7 +80,7 @@ public class LevelTests
         using var p = new Play();
         p.StartRun();
         p.Run("press GameController NewClone");
-        for (int i = 0; i < 4; i++) { Play.Clear(); p.Run("frames 50"); }
+        p.Calm(4);
         p.Run("show");
         GameObject car = Play.Lay("Car", 3f, 1.6f);
         Text needs = new Text(car);
@@ -117,7 +117,7 @@ public class LevelTests
         using var p = new Play();
         p.StartRun();
         p.Run("press GameController NewClone");
-        for (int i = 0; i < 4; i++) { Play.Clear(); p.Run("frames 50"); }
+        p.Calm(4);
         p.Run("show");
         GameObject first = Gc.cloni[0], bomb = Play.Lay("Bomb", 1.5f, 0.7f);
         string screen = p.Run("frames 30", "show");

@@ -61,6 +61,16 @@ public sealed class Play : IDisposable
         Engine.Frame();
     }
 
+    /// <summary>Runs whole seconds, clearing the hazards laid ahead before each.</summary>
+    public void Calm(int seconds)
+    {
+        for (int i = 0; i < seconds; i++)
+        {
+            Clear();
+            Run("frames 50");
+        }
+    }
+
     /// <summary>Lays a prefab by its Resources name, at a distance in front of the first clone.</summary>
     public static GameObject Lay(string prefab, float ahead, float y)
     {

@@ -52,8 +52,7 @@ public class PowerTests
         int[] counts = new int[10];
         for (int i = 0; i < 10; i++)
         {
-            Play.Clear();
-            p.Run("frames 50");
+            p.Calm(1);
             counts[i] = Gc.conta;
         }
         Assert.Equal(new[] { 1, 1, 1, 2, 2, 2, 2, 3, 3, 3 }, counts);

@@ -29,7 +29,7 @@ public class RunTests
         using var p = new Play();
         p.StartRun();
         p.Run("press GameController NewClone", "press GameController NewClone", "press GameController NewClone");
-        for (int i = 0; i < 10; i++) { Play.Clear(); p.Run("frames 50"); }
+        p.Calm(10);
         GameController gc = Play.Controller;
         Assert.True(gc.speed > 4.1f);
         Assert.Equal(4, gc.conta);
@@ -62,7 +62,7 @@ public class RunTests
         using var p = new Play();
         p.StartRun();
         p.Run("press GameController NewClone");
-        for (int i = 0; i < 4; i++) { Play.Clear(); p.Run("frames 50"); }
+        p.Calm(4);
         CloneBehaviour leader = Clone(0), follower = Clone(1);
         float jumpX = leader.transform.position.x, followerX = 0;
         p.Run("touch down", "frames 1", "touch up");
