@@ -183,7 +183,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Copies a tree into the scene with every component's fields; a field that points into the
-        /// copied tree (an object, a component, or one in an array) is pointed at the copy.
+        /// copied tree (an object or a component) is pointed at the copy.
         /// </summary>
         internal static GameObject Copy(GameObject source)
         {
@@ -193,15 +193,7 @@ namespace UnityEngine
                 for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        object v = f.GetValue(c);
-                        if (v is Object o && map.TryGetValue(o, out Object to)) f.SetValue(c, to);
-                        else if (v is Object[] arr && arr.Any(e => e is not null && map.ContainsKey(e)))
-                        {
-                            Array copy = (Array)arr.Clone();
-                            for (int i = 0; i < copy.Length; i++)
-                                if (arr[i] is not null && map.TryGetValue(arr[i], out Object e)) copy.SetValue(e, i);
-                            f.SetValue(c, copy);
-                        }
+                        if (f.GetValue(c) is Object o && map.TryGetValue(o, out Object to)) f.SetValue(c, to);
                     }
             AwakeTree(root);
             return root;
