@@ -149,7 +149,7 @@ public class RunTests
         p.Run("frames 10", "press GameController ShowAd", "frames 2");
         Assert.Contains("panels: RunMenu, PlatformGenerator", p.Run("show"));
         Assert.Equal(1, Play.Controller.conta);
-        Play.Controller.cloni[0].GetComponent<CloneBehaviour>().DestroyClone();
+        Clone(0).DestroyClone();
         p.Run("frames 3");
         Assert.Contains("panels: LastMenu, PlatformGenerator", p.Run("show"));
     }
