@@ -60,6 +60,16 @@ public static class Game
             s.AppendLine("sounds: " + string.Join(", ", audio.played.Select(c => c.name)));
             audio.played.Clear();
         }
+        GameObject sun = Engine.Find("Sun");
+        if (sun != null)
+        {
+            GameObject Named(string name) => Engine.Scene.First(o => o.name == name);
+            Color a = Named("Build1").GetComponent<Renderer>().material.GetColor("_ColorA");
+            s.AppendLine($"sky: sun ({sun.transform.localPosition.x:0.00}, {sun.transform.localPosition.y:0.00}), stars y {Named("Stelle").transform.localPosition.y:0.00}, "
+                + $"Build1 colour A ({a.r:0.00}, {a.g:0.00}, {a.b:0.00}), glows SunDownFlow {(Named("SunDownFlow").activeSelf ? "on" : "off")} SunBackFlow {(Named("SunBackFlow").activeSelf ? "on" : "off")}, "
+                + $"road {Named("Road").GetComponent<SpriteRenderer>().sprite?.name ?? "none"}, background pieces {Engine.Scene.Count(o => o.transform.parent == Named("Background").transform && o.GetComponent<Galleria>() != null)}, "
+                + $"cloud x {Named("Cloud").transform.localPosition.x:0.0}, windmill {Named("Windmill").transform.localEulerAngles.z:0}");
+        }
         GameObject controller = GameObject.FindGameObjectWithTag("GameController");
         if (controller != null)
         {

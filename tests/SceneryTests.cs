@@ -68,7 +68,7 @@ public class SceneryTests
     public void TheRoadTakesTheSpriteOfTheControllersDay()
     {
         using var p = new Play();
-        Assert.Null(Play.Find("Road").GetComponent<SpriteRenderer>().sprite);
+        Assert.Equal("RoadDay", Play.Find("Road").GetComponent<SpriteRenderer>().sprite.name);
         Play.Controller.day = "sera";
         GameObject road = UnityEngine.Object.Instantiate(Play.Find("Road"), new Vector3(), new Quaternion());
         p.Run("frames 1");
