@@ -65,9 +65,10 @@ public static class Game
         {
             GameObject Named(string name) => Engine.Scene.First(o => o.name == name);
             Color a = Named("Build1").GetComponent<Renderer>().material.GetColor("_ColorA");
+            Transform background = Named("Background").transform;
             s.AppendLine($"sky: sun ({sun.transform.localPosition.x:0.00}, {sun.transform.localPosition.y:0.00}), stars y {Named("Stelle").transform.localPosition.y:0.00}, "
                 + $"Build1 colour A ({a.r:0.00}, {a.g:0.00}, {a.b:0.00}), glows SunDownFlow {(Named("SunDownFlow").activeSelf ? "on" : "off")} SunBackFlow {(Named("SunBackFlow").activeSelf ? "on" : "off")}, "
-                + $"road {Named("Road").GetComponent<SpriteRenderer>().sprite?.name ?? "none"}, background pieces {Engine.Scene.Count(o => o.transform.parent == Named("Background").transform && o.GetComponent<Galleria>() != null)}, "
+                + $"road {Named("Road").GetComponent<SpriteRenderer>().sprite?.name ?? "none"}, background pieces {Engine.Scene.Count(o => o.transform.parent == background && o.GetComponent<Galleria>() != null)}, "
                 + $"cloud x {Named("Cloud").transform.localPosition.x:0.0}, windmill {Named("Windmill").transform.localEulerAngles.z:0}");
         }
         GameObject controller = GameObject.FindGameObjectWithTag("GameController");
