@@ -68,8 +68,8 @@ public class DayNight : MonoBehaviour
         time = mySun.transform.position.y - this.transform.position.y;
         if(time >= 0 && time <= 1)
         {
-            // The low-sun glow is enabled whenever the sun is in the upper band.
-            SunDownFlow.SetActive(true);
+            // The back glow, hidden at night, is shown again whenever the sun is in the upper band.
+            SunBackFlow.SetActive(true);
             // Stars rise with the sun, from local y 0 at the horizon to 1.
             stelle.transform.localPosition = new Vector2(0,time);
             // t = 1 - time, so time 0 gives full sunset and time 1 gives full day. For example,

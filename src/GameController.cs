@@ -214,6 +214,8 @@ public class GameController : MonoBehaviour
         transform.position = new Vector3(transform.position.x, transform.position.y, 0);
         // A new array drops references from any earlier run; conta itself is not reset here.
         cloni = new GameObject[100];
+        coinConta = 0;
+        contaCervelli = 0;
 
         GameObject.FindGameObjectWithTag("AudioManager").GetComponent<SoundBehaviour>().PlaySound("bubble");
         cloni[conta] = Instantiate(clone, transform.position, transform.rotation) as GameObject;
@@ -278,9 +280,7 @@ public class GameController : MonoBehaviour
                         new Vector3(Time.deltaTime * 1, 0, 0);
                 }
             }
-        // cloni[j + 1] is read for j = conta - 1, so the array needs a slot past the last clone;
-        // it throws once conta reaches 100.
-        for (int j = 0; j < conta; j++)
+        for (int j = 0; j < conta - 1; j++)
         {
 
             if (cloni[j] != null)
@@ -298,7 +298,7 @@ public class GameController : MonoBehaviour
         }
         // The pull-back step also needs the leader to be free to move; without a leader no clone
         // is pulled back.
-        for (int j = 0; j < conta; j++)
+        for (int j = 0; j < conta - 1; j++)
         {
             if (cloni[j] != null)
             {
@@ -394,13 +394,13 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds this run's coins to the stored total, working on a copy of the DataSave dictionary; a
-    /// missing "coins" key throws KeyNotFoundException.
+    /// Adds this run's coins to the stored total in the DataSave dictionary, so a later run or
+    /// purchase adds to it; a missing "coins" key throws KeyNotFoundException.
     /// </summary>
     public void SaveCoin()
     {
 
-        Dictionary<string, string> myDictionary = new System.Collections.Generic.Dictionary<string, string>(GetComponent<DataSave>().myDictionary);
+        Dictionary<string, string> myDictionary = GetComponent<DataSave>().myDictionary;
         int v = Convert.ToInt32(myDictionary["coins"]);
         myDictionary["coins"] = Convert.ToString(v + coinConta);
         SaveLoadManager.SavePlayer(myDictionary);
@@ -408,11 +408,12 @@ public class GameController : MonoBehaviour
 
     /// <summary>
     /// Tornado and Ufo replace the loaded prefab field with the spawned instance; AnnullaPower
-    /// destroys it and reloads the prefab, so a second activation before that would clone the live
-    /// object.
+    /// destroys it and reloads the prefab, so a power still running is ended first.
     /// </summary>
     public  void CreaPower(string power)
     {
+        if (this.power != "Clone")
+            AnnullaPower();
 
         this.power = power;
         if (this.power == "Monster")

@@ -92,7 +92,7 @@ public class Plane30Behaviour : MonoBehaviour
             }
         }
 
-        point.transform.localPosition = new Vector3(axisX, point.transform.position.y, 0);
+        point.transform.localPosition = new Vector3(axisX, point.transform.localPosition.y, 0);
 
         if (axisX < maxAxisX)
         {

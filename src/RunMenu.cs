@@ -58,6 +58,8 @@ public class RunMenu : MonoBehaviour
                     time = 3f;
                 }
                 SetMenuRun(false);
+                // A power still running ends with the crowd.
+                myGameController.AnnullaPower();
 
 
 
@@ -213,9 +215,11 @@ public class RunMenu : MonoBehaviour
                 break;
 
             case ShowResult.Skipped:
+                time = 3;
                 break;
 
             case ShowResult.Failed:
+                time = 3;
                 break;
         }
     }

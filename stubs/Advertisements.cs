@@ -1,5 +1,6 @@
 // Stand-in for Unity's ad service (UnityEngine.Advertisements). No ads are served here: the
-// stand-in is always ready and reports each shown ad as watched to the end (ShowResult.Finished).
+// stand-in is always ready and reports each shown ad as watched to the end (ShowResult.Finished),
+// unless a test sets Result to Skipped or Failed.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -13,8 +14,10 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
+        public static ShowResult Result = ShowResult.Finished;
+
         public static bool IsReady() => true;
 
-        public static void Show(string placementId, ShowOptions options) => options?.resultCallback?.Invoke(ShowResult.Finished);
+        public static void Show(string placementId, ShowOptions options) => options?.resultCallback?.Invoke(Result);
     }
 }

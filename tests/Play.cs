@@ -26,6 +26,7 @@ public sealed class Play : IDisposable
     {
         foreach (string f in new[] { "m_StoreController", "m_StoreExtensionProvider" })
             typeof(IapManager).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        UnityEngine.Advertisements.Advertisement.Result = UnityEngine.Advertisements.ShowResult.Finished;
         Game.Start(scene, 7, spawnType);
     }
 

@@ -46,8 +46,13 @@ public class PowerTests
     {
         using var p = new Play();
         p.StartRun();
+        p.Run("press GameController CreaPower PowerTornado");
+        p.Calm(2);
         p.Run("press GameController CreaPower PowerUfo");
         GameObject ufo = Play.Find("Ufo(Clone)");
+        p.Run("frames 1");
+        Assert.Null(Play.Find("Tornado(Clone)"));
+        Assert.All(Crowd, c => Assert.False(c.tornado));
         Assert.Equal(3, ufo.transform.position.y);
         int[] counts = new int[10];
         for (int i = 0; i < 10; i++)
@@ -59,6 +64,11 @@ public class PowerTests
         p.Run("frames 2");
         Assert.True(ufo == null);
         Assert.All(Gc.cloni.Take(Gc.conta), c => Assert.Equal("Clone", c.GetComponent<PlayerFrontCheck>().powerString));
+
+        p.Run("press GameController CreaPower PowerUfo");
+        foreach (CloneBehaviour c in Crowd) c.DestroyClone();
+        p.Run("frames 250");
+        Assert.Null(Play.Find("Ufo(Clone)"));
     }
 
     [Fact]

@@ -47,6 +47,10 @@ public class RunTests
         Assert.Null(gc.cloni[3]);
         Assert.Equal("x 3", Play.Text("CloneWave"));
         Assert.Equal("x 4", Play.Text("BrainText"));
+
+        while (gc.conta < 100) gc.NewClone();
+        p.Run("frames 2");
+        Assert.Empty(Engine.Errors);
     }
 
     static int AirFrames(Play p, CloneBehaviour c)
@@ -126,6 +130,16 @@ public class RunTests
 
         p.Run("press GameController Home");
         Assert.Contains("panels: MainMenu, Categories\n", p.Run("show"));
+
+        p.StartRun();
+        Assert.Equal("x 0", Play.Text("CoinText"));
+        Assert.Equal("x 1", Play.Text("BrainText"));
+        Play.Lay("Coin", 1.5f, 1f);
+        p.Run("frames 30");
+        Clone(0).DestroyClone();
+        p.Run("frames 160");
+        Assert.Contains("Score: Score : 1", p.Run("show"));
+        Assert.Equal("2", SaveLoadManager.LoadPlayer()["coins"]);
     }
 
     [Fact]
@@ -151,6 +165,13 @@ public class RunTests
         Assert.Equal(1, Play.Controller.conta);
         Clone(0).DestroyClone();
         p.Run("frames 3");
+        Assert.Contains("panels: LastMenu, PlatformGenerator", p.Run("show"));
+
+        p.Restart();
+        p.StartRun();
+        Clone(0).DestroyClone();
+        UnityEngine.Advertisements.Advertisement.Result = UnityEngine.Advertisements.ShowResult.Skipped;
+        p.Run("frames 10", "press GameController ShowAd", "frames 2");
         Assert.Contains("panels: LastMenu, PlatformGenerator", p.Run("show"));
     }
 

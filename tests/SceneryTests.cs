@@ -62,6 +62,10 @@ public class SceneryTests
         Assert.InRange(sun.y, -1, 0);
         Near(Color.Lerp(Phase("mySunSet", "Build1").GetColor("_ColorB"), Phase("mySunNight", "Build1").GetColor("_ColorB"), -sun.y), Build1("_ColorB"));
         Assert.Null(Play.Find("SunBackFlow"));
+
+        p.Run("frames 800");
+        Assert.InRange(Play.Find("Sun").transform.localPosition.y, 0, 1);
+        Assert.NotNull(Play.Find("SunBackFlow"));
     }
 
     [Fact]
