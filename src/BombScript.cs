@@ -6,7 +6,7 @@ public class BombScript : MonoBehaviour
     void Start()
     {
         // The "Coin" prefab must exist in a Resources folder.
-        coin = (GameObject)Resources.Load("Coin") as GameObject;
+        coin = Resources.Load("Coin") as GameObject;
     }
     public void CreaCoin()
     {

@@ -17,8 +17,8 @@ public class CarBehaviour : MonoBehaviour
     [SerializeField] GameObject coin;
     void Start()
     {
-        cloneneeds.GetComponent<Text>().text = conta.ToString() + " / " + maxConta.ToString();
-        coin = (GameObject)Resources.Load("Coin") as GameObject;
+        cloneneeds.text = conta.ToString() + " / " + maxConta.ToString();
+        coin = Resources.Load("Coin") as GameObject;
     }
 
     void Update()
@@ -85,7 +85,7 @@ public class CarBehaviour : MonoBehaviour
             // Each hit adds at most about 0.02 units per frame of push.
             conta++;
 
-            cloneneeds.GetComponent<Text>().text = conta.ToString() + " / " + maxConta.ToString();
+            cloneneeds.text = conta.ToString() + " / " + maxConta.ToString();
             if (speed < 0.02F)
             {
                 speed += 0.02F;
@@ -122,7 +122,7 @@ public class CarBehaviour : MonoBehaviour
         {
             // No lower bound: conta can go below zero.
             conta--;
-            cloneneeds.GetComponent<Text>().text = conta.ToString() + " / " + maxConta.ToString();
+            cloneneeds.text = conta.ToString() + " / " + maxConta.ToString();
         }
     }
     public void CreaCoin()

@@ -135,9 +135,9 @@ public class CloneBehaviour : MonoBehaviour
             }
         }
  
-        if(!GetComponent<CloneBehaviour>().movePermition && colide == null)
+        if(!movePermition && colide == null)
         {
-            GetComponent<CloneBehaviour>().movePermition = true;
+            movePermition = true;
         }
     }
     private void FixedUpdate()

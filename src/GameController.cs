@@ -218,15 +218,15 @@ public class GameController : MonoBehaviour
         contaCervelli = 0;
 
         GameObject.FindGameObjectWithTag("AudioManager").GetComponent<SoundBehaviour>().PlaySound("bubble");
-        cloni[conta] = Instantiate(clone, transform.position, transform.rotation) as GameObject;
+        cloni[conta] = Instantiate(clone, transform.position, transform.rotation);
 
         cloneManager = null;
 
         conta += 1;
         contaCervelli += 1;
-        cloneWave.GetComponent<Text>().text = "x " + conta.ToString();
-        brainEated.GetComponent<Text>().text = "x " + contaCervelli.ToString();
-        coin.GetComponent<Text>().text = "x " + coinConta.ToString();
+        cloneWave.text = "x " + conta.ToString();
+        brainEated.text = "x " + contaCervelli.ToString();
+        coin.text = "x " + coinConta.ToString();
 
         lenth = 30f;
        
@@ -323,24 +323,24 @@ public class GameController : MonoBehaviour
 
         GameObject.FindGameObjectWithTag("AudioManager").GetComponent<SoundBehaviour>().PlaySound("bubble");
         // New clones appear at the first clone's position, so cloni[0] must be present.
-        cloni[conta] = Instantiate(clone, cloni[0].transform.position, transform.rotation) as GameObject;
+        cloni[conta] = Instantiate(clone, cloni[0].transform.position, transform.rotation);
         conta += 1;
         contaCervelli += 1;
 
-        cloneWave.GetComponent<Text>().text = "x " + conta.ToString();
-        brainEated.GetComponent<Text>().text = "x " + contaCervelli.ToString();
+        cloneWave.text = "x " + conta.ToString();
+        brainEated.text = "x " + contaCervelli.ToString();
 
     }
     
     public void NewCloneNoClone()
     {
 
-        cloni[conta] = Instantiate(clone, transform.position, transform.rotation) as GameObject;
+        cloni[conta] = Instantiate(clone, transform.position, transform.rotation);
         conta += 1;
         contaCervelli += 1;
 
-        cloneWave.GetComponent<Text>().text = "x " + conta.ToString();
-        brainEated.GetComponent<Text>().text = "x " + contaCervelli.ToString();
+        cloneWave.text = "x " + conta.ToString();
+        brainEated.text = "x " + contaCervelli.ToString();
 
     }
    
@@ -357,7 +357,7 @@ public class GameController : MonoBehaviour
                 OrdinamentoVettore();
 
               
-                cloneWave.GetComponent<Text>().text = "x " + conta.ToString();
+                cloneWave.text = "x " + conta.ToString();
             }
         }
     }
@@ -388,7 +388,7 @@ public class GameController : MonoBehaviour
         GetComponent<QuestManager>().AumentaStatoAttuale("KeyCoinSumAll", 1);
         GetComponent<QuestManager>().AumentaStatoAttuale("KeyCoinSum", 1);
 
-        coin.GetComponent<Text>().text = "x " + coinConta.ToString();
+        coin.text = "x " + coinConta.ToString();
 
 
     }
@@ -425,11 +425,11 @@ public class GameController : MonoBehaviour
 
         if (this.power == "PowerTornado")
         {
-            tornado = Instantiate(tornado, new Vector3(transform.position.x - 2.3f, transform.position.y, 0), transform.rotation) as GameObject;
+            tornado = Instantiate(tornado, new Vector3(transform.position.x - 2.3f, transform.position.y, 0), transform.rotation);
         }
         if (this.power == "PowerUfo")
         {
-            ufo = Instantiate(ufo, new Vector3(transform.position.x, transform.position.y + 3f, 0), transform.rotation) as GameObject;
+            ufo = Instantiate(ufo, new Vector3(transform.position.x, transform.position.y + 3f, 0), transform.rotation);
         }
         
         for (int i = 0; i < conta; i++)
@@ -448,7 +448,7 @@ public class GameController : MonoBehaviour
     public void CreaMosnter()
     {
         power = "Monster";
-        cloni[conta] = Instantiate(monster, transform.position, transform.rotation) as GameObject;
+        cloni[conta] = Instantiate(monster, transform.position, transform.rotation);
         cloneManager = cloni[conta];
         conta += 1;
        

@@ -69,7 +69,7 @@ public class Plane30Behaviour : MonoBehaviour
         lastGround = gameObject;
         // The first tile sits 2.5 units along from the platform; later tiles are 5 units apart, up
         // to MaxContaGround tiles.
-        lastGround = Instantiate(ground, new Vector3(lastGround.transform.position.x + 2.5f, transform.position.y - 2.45f, transform.position.z), transform.rotation) as GameObject;
+        lastGround = Instantiate(ground, new Vector3(lastGround.transform.position.x + 2.5f, transform.position.y - 2.45f, transform.position.z), transform.rotation);
         lastGround.transform.parent = transform;
 
         conta++;
@@ -85,7 +85,7 @@ public class Plane30Behaviour : MonoBehaviour
         {
             if (lastGround.transform.position.x - myGameController.transform.position.x < 10)
             {
-                lastGround = Instantiate(ground, new Vector3(lastGround.transform.position.x + 5f, transform.position.y - 2.45f, transform.position.z), transform.rotation) as GameObject;
+                lastGround = Instantiate(ground, new Vector3(lastGround.transform.position.x + 5f, transform.position.y - 2.45f, transform.position.z), transform.rotation);
                 lastGround.transform.parent = transform;
 
                 conta++;

@@ -138,11 +138,11 @@ public class QuestManager : MonoBehaviour {
             // required, e.g. 5 / 20 = 0.25. A required value of 0 would divide by zero, but every
             // mission defined here needs 10 or 20.
             myPauseMenu.barText1.text = myQuest1.GetStatoAttuale() + " / " + myQuest1.GetStatoRichiesto();
-            myPauseMenu.barImage1.fillAmount = ((float)myQuest1.GetStatoAttuale() / (float)myQuest1.GetStatoRichiesto());
+            myPauseMenu.barImage1.fillAmount = (float)myQuest1.GetStatoAttuale() / myQuest1.GetStatoRichiesto();
             myPauseMenu.barText2.text = myQuest2.GetStatoAttuale() + " / " + myQuest2.GetStatoRichiesto();
-            myPauseMenu.barImage2.fillAmount = ((float)myQuest2.GetStatoAttuale() / (float)myQuest2.GetStatoRichiesto());
+            myPauseMenu.barImage2.fillAmount = (float)myQuest2.GetStatoAttuale() / myQuest2.GetStatoRichiesto();
             myPauseMenu.barText3.text = myQuest3.GetStatoAttuale() + " / " + myQuest3.GetStatoRichiesto();
-            myPauseMenu.barImage3.fillAmount = ((float)myQuest3.GetStatoAttuale() / (float)myQuest3.GetStatoRichiesto());
+            myPauseMenu.barImage3.fillAmount = (float)myQuest3.GetStatoAttuale() / myQuest3.GetStatoRichiesto();
         }
     }
 

@@ -101,7 +101,7 @@ public class RunMenu : MonoBehaviour
 
                 time += Time.deltaTime;
 
-                restartBackground.GetComponent<Image>().fillAmount = 1 - time / (3);
+                restartBackground.fillAmount = 1 - time / (3);
                 
             }
 
