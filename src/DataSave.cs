@@ -49,8 +49,7 @@ public class DataSave : MonoBehaviour {
 		// "0", and extra saved keys are kept.
 		CreaFile();
 
-		Dictionary<string,string> tempDictionary = new Dictionary<string,string>(SaveLoadManager.LoadPlayer());
-		foreach (var itor in tempDictionary)
+		foreach (var itor in SaveLoadManager.LoadPlayer())
 		{
 			myDictionary[itor.Key] = itor.Value;
 		}

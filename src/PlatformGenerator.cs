@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 /// <summary>
 /// Lays platforms end to end while it is behind generationPoint: each is placed after the previous

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Xml;
 
 /// <summary>
 /// Assigns three missions by number, keeps those numbers in PlayerPrefs and shows their progress in
@@ -210,11 +209,9 @@ public class QuestManager : MonoBehaviour {
         {
             //AlmenoCoin
             case 1:
-                int myQ = PlayerPrefs.GetInt("KeyCoinSumAll", 0);
-                return new Quest(string.Empty, "KeyCoinSumAll", myQ, 20);
+                return new Quest(string.Empty, "KeyCoinSumAll", PlayerPrefs.GetInt("KeyCoinSumAll", 0), 20);
             //AlmenoGelato
             case 2:
-                int myG = PlayerPrefs.GetInt("KeyTransformIntoCoinsAll", 0);
                 return new Quest(string.Empty, "KeyTransformIntoCoinsAll", 0 , 20);
             //CoinDaOnde
             case 3:
@@ -224,7 +221,6 @@ public class QuestManager : MonoBehaviour {
                 return new Quest(string.Empty, "KeyTransformIntoCoins", 0, 10);
             //AlmenoGentaglia
             case 5:
-                int myA = PlayerPrefs.GetInt("KeyMangiaCiviliAll", 0);
                 return new Quest(string.Empty, "KeyMangiaCiviliAll", 0, 10);
             //GentagliaDaOnde
             case 6:
