@@ -12,8 +12,8 @@ public class CarBehaviour : MonoBehaviour
     [SerializeField] GameObject sprite;
     float speed = 0f;
     float angle = 0f;
-    float myTime;
-    bool myTimeBool = false;
+    float crashDelay;
+    bool crashing = false;
     [SerializeField] GameObject coin;
     void Start()
     {
@@ -24,7 +24,7 @@ public class CarBehaviour : MonoBehaviour
     void Update()
     {
         
-        if (!myTimeBool)
+        if (!crashing)
         {
             // Only a tilt already begun (z between 0 and 180) keeps turning, capped near 50
             // degrees. Any other angle snaps back upright.
@@ -59,10 +59,10 @@ public class CarBehaviour : MonoBehaviour
             }
             transform.position = new Vector3(transform.position.x + speed, transform.position.y, transform.position.z);
         }
-        if (myTimeBool)
+        if (crashing)
         {
-            myTime -= Time.deltaTime;
-            if (myTime <= 0)
+            crashDelay -= Time.deltaTime;
+            if (crashDelay <= 0)
             {
                 GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>().NewClone();
                 GameObject.FindGameObjectWithTag("AudioManager").GetComponent<SoundBehaviour>().PlaySound("crash");
@@ -70,16 +70,16 @@ public class CarBehaviour : MonoBehaviour
             }
         }
         
-        if (conta >= maxConta && !myTimeBool)
+        if (conta >= maxConta && !crashing)
         {
-            myTimeBool = true;
+            crashing = true;
             // Short delay before the crash so the last hit still shows.
-            myTime = 0.2f;
+            crashDelay = 0.2f;
         }
     }
     public void AumentaConta()
     {
-        if (!myTimeBool)
+        if (!crashing)
         {
             GameObject.FindGameObjectWithTag("AudioManager").GetComponent<SoundBehaviour>().PlaySound("hit");
             // Each hit adds at most about 0.02 units per frame of push.
@@ -118,7 +118,7 @@ public class CarBehaviour : MonoBehaviour
     }
     public void DiminuisciConta()
     {
-        if (!myTimeBool)
+        if (!crashing)
         {
             // No lower bound: conta can go below zero.
             conta--;

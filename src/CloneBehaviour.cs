@@ -26,18 +26,18 @@ public class CloneBehaviour : MonoBehaviour
     [SerializeField] float minimamHeight;
     PadController myPadContoller;
     /// <summary>
-    /// Three jump slots. dy is the vertical speed per slot and d is the glide lift per slot.
+    /// Three jump slots. dy is the vertical speed per slot and floatLift is the glide lift per slot.
     /// </summary>
     float[] dy;
-    float[] d;
-    int conta;
+    float[] floatLift;
+    int activeJump;
     GameObject colide;
     public bool tornado;
     public GameObject tornadoPosition;
     private void Start()
     {
         dy = new float[3];
-        d = new float[3];
+        floatLift = new float[3];
         this.transform.position = new Vector3(transform.position.x, transform.position.y+1, transform.position.z);
         myPadContoller = GameObject.FindGameObjectWithTag("PadController").GetComponent<PadController>();
         myGameController = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
@@ -115,8 +115,8 @@ public class CloneBehaviour : MonoBehaviour
         {
             if (!grounded)
             {
-                // Only the slot of the latest jump (conta) moves the clone.
-                transform.position += new Vector3(movimentoCasuale, dy[conta] * Time.deltaTime, 0);
+                // Only the slot of the latest jump (activeJump) moves the clone.
+                transform.position += new Vector3(movimentoCasuale, dy[activeJump] * Time.deltaTime, 0);
             }
             else
             {
@@ -185,10 +185,10 @@ public class CloneBehaviour : MonoBehaviour
             {
                 if (transform.position.y > 0.4f)
                 {
-                    d[jumpConta] -= floatForce * 1.5f * Time.deltaTime;
-                    if (dy[jumpConta] < floatForce * 1 && d[jumpConta] > 0)
+                    floatLift[jumpConta] -= floatForce * 1.5f * Time.deltaTime;
+                    if (dy[jumpConta] < floatForce * 1 && floatLift[jumpConta] > 0)
                     {
-                        dy[jumpConta] = d[jumpConta];
+                        dy[jumpConta] = floatLift[jumpConta];
                     }
                     if (dy[jumpConta] < 0)
                     {
@@ -215,9 +215,9 @@ public class CloneBehaviour : MonoBehaviour
     {
         if (transform.position.x >= jumpPosition[j] && grounded)
         {
-            conta = j;
+            activeJump = j;
             dy[j] = jumpForce;
-            d[j] = floatForce;
+            floatLift[j] = floatForce;
             grounded = false;
             jumpPosition[j] = transform.position.x + 1000;
         }
@@ -227,9 +227,9 @@ public class CloneBehaviour : MonoBehaviour
             // ground.
             if (transform.position.x + 10 >= jumpPosition[j])
             {
-                conta = j;
+                activeJump = j;
                 dy[j] = jumpForce;
-                d[j] = floatForce;
+                floatLift[j] = floatForce;
                 this.transform.position += new Vector3(0, 0.1f, 0);
                 grounded = false;
                 jumpPosition[j] = transform.position.x + 1000;
@@ -246,10 +246,10 @@ public class CloneBehaviour : MonoBehaviour
         {
             if (transform.position.x <= floatPosition[f])
             {
-                d[f] -= floatForce * 1.3f * Time.deltaTime;
-                if (dy[f] < floatForce * 1 && d[f] > 0)
+                floatLift[f] -= floatForce * 1.3f * Time.deltaTime;
+                if (dy[f] < floatForce * 1 && floatLift[f] > 0)
                 {
-                    dy[f] = d[f];
+                    dy[f] = floatLift[f];
                 }
                 if (dy[f] <= 0)
                 {
@@ -269,7 +269,7 @@ public class CloneBehaviour : MonoBehaviour
     private void OnTriggerStay2D(Collider2D collision)
     {
         // A clone that is not rising lands on the ground tile it touches.
-        if (collision.tag == "Ground" && dy[conta] <= 0)
+        if (collision.tag == "Ground" && dy[activeJump] <= 0)
         {
             grounded = true;
         }

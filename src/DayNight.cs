@@ -9,7 +9,7 @@ public class DayNight : MonoBehaviour
 {
     [SerializeField] GameObject mySun;
     [SerializeField] float speed;
-    float time;
+    float sunHeight;
     //INIZIO ASSEGNAZIONE DEGLI OGGETTI
     [SerializeField] GameObject BackPlane;
     [SerializeField] GameObject Planet;
@@ -65,89 +65,89 @@ public class DayNight : MonoBehaviour
         
         // Height offset of the sun. The range 0..1 blends sunset to day and -1..0 blends night to
         // sunset. Outside both ranges nothing is written, so colours keep their last values.
-        time = mySun.transform.position.y - this.transform.position.y;
-        if(time >= 0 && time <= 1)
+        sunHeight = mySun.transform.position.y - this.transform.position.y;
+        if(sunHeight >= 0 && sunHeight <= 1)
         {
             // The back glow, hidden at night, is shown again whenever the sun is in the upper band.
             SunBackFlow.SetActive(true);
             // Stars rise with the sun, from local y 0 at the horizon to 1.
-            stelle.transform.localPosition = new Vector2(0,time);
-            // t = 1 - time, so time 0 gives full sunset and time 1 gives full day. For example,
-            // time 0.25 gives 75% sunset. Planet and BackPlane reuse the B colours of BackGround
-            // and Build1.
-            ChangeMaterialColor(Planet, "_ColorA", myColors["BackGroundSunSetB"], myColors["BackGroundSunDayB"], 1-time);
-            ChangeMaterialColor(Background, "_ColorA", myColors["BackGroundSunSetA"], myColors["BackGroundSunDayA"], 1-time);
-            ChangeMaterialColor(Background, "_ColorB", myColors["BackGroundSunSetB"], myColors["BackGroundSunDayB"], 1-time);
-            ChangeMaterialColor(BackPlane, "_ColorA", myColors["Build1SunSetB"], myColors["Build1SunDayB"], 1-time);
-            ChangeMaterialColor(Build1, "_ColorA", myColors["Build1SunSetA"], myColors["Build1SunDayA"], 1-time);
-            ChangeMaterialColor(Build1, "_ColorB", myColors["Build1SunSetB"], myColors["Build1SunDayB"], 1-time);
-            ChangeMaterialColor(Build2, "_ColorA", myColors["Build2SunSetA"], myColors["Build2SunDayA"], 1-time);
-            ChangeMaterialColor(Build2, "_ColorB", myColors["Build2SunSetB"], myColors["Build2SunDayB"], 1-time);
-            ChangeMaterialColor(Build3, "_ColorA", myColors["Build3SunSetA"], myColors["Build3SunDayA"], 1-time);
-            ChangeMaterialColor(Build3, "_ColorB", myColors["Build3SunSetB"], myColors["Build3SunDayB"], 1-time);
-            ChangeMaterialColor(Nuvola1, "_ColorA", myColors["Nuvola1SunSetA"], myColors["Nuvola1SunDayA"], 1-time);
-            ChangeMaterialColor(Nuvola1, "_ColorB", myColors["Nuvola1SunSetB"], myColors["Nuvola1SunDayB"], 1-time);
-            ChangeMaterialColor(Nuvola2, "_ColorA", myColors["Nuvola2SunSetA"], myColors["Nuvola2SunDayA"], 1-time);
-            ChangeMaterialColor(Nuvola2, "_ColorB", myColors["Nuvola2SunSetB"], myColors["Nuvola2SunDayB"], 1-time);
-            ChangeMaterialColor(Nuvola3, "_ColorA", myColors["Nuvola3SunSetA"], myColors["Nuvola3SunDayA"], 1-time);
-            ChangeMaterialColor(Nuvola3, "_ColorB", myColors["Nuvola3SunSetB"], myColors["Nuvola3SunDayB"], 1-time);
-            ChangeMaterialColor(SunBackShine, "_ColorA", myColors["SunBackShineSunSetA"], myColors["SunBackShineSunDayA"], 1-time);
-            ChangeMaterialColor(SunBackShine, "_ColorB", myColors["SunBackShineSunSetB"], myColors["SunBackShineSunDayB"], 1-time);
-            ChangeMaterialColor(SunDownShine, "_ColorA", myColors["SunDownShineSunSetA"], myColors["SunDownShineSunDayA"], 1-time);
-            ChangeMaterialColor(SunDownShine, "_ColorB", myColors["SunDownShineSunSetB"], myColors["SunDownShineSunDayB"], 1-time);
-            ChangeMaterialColor(SunDownFlare, "_ColorA", myColors["SunDownFlareSunSetA"], myColors["SunDownFlareSunDayA"], 1-time);
-            ChangeMaterialColor(SunDownFlare, "_ColorB", myColors["SunDownFlareSunSetB"], myColors["SunDownFlareSunDayB"], 1-time);
-            ChangeMaterialColor(SunBackFlow, "_ColorA", myColors["SunBackFlowSunSetA"], myColors["SunBackFlowSunDayA"], 1-time);
-            ChangeMaterialColor(SunBackFlow, "_ColorB", myColors["SunBackFlowSunSetB"], myColors["SunBackFlowSunDayB"], 1-time);
-            ChangeMaterialColor(SunBackFlare, "_ColorA", myColors["SunBackFlareSunSetA"], myColors["SunBackFlareSunDayA"], 1-time);
-            ChangeMaterialColor(SunBackFlare, "_ColorB", myColors["SunBackFlareSunSetB"], myColors["SunBackFlareSunDayB"], 1-time);
-            // Doubled rate: at time 0.75, t is 0.5. Since Lerp clamps t, this stays fully at
-            // sunset colour for any time at or below 0.5.
-            ChangeMaterialColor(SunDownFlow, "_ColorA", myColors["SunDownFlowSunSetA"], myColors["SunDownFlowSunDayA"], (1-time)*2);
-            ChangeMaterialColor(SunDownFlow, "_ColorB", myColors["SunDownFlowSunSetB"], myColors["SunDownFlowSunDayB"], (1-time)*2);
-            ChangeMaterialColor(SunDownRing, "_ColorA", myColors["SunDownRingSunSetA"], myColors["SunDownRingSunDayA"], 1-time);
-            ChangeMaterialColor(SunDownRing, "_ColorB", myColors["SunDownRingSunSetB"], myColors["SunDownRingSunDayB"], 1-time);
+            stelle.transform.localPosition = new Vector2(0,sunHeight);
+            // t = 1 - sunHeight, so sunHeight 0 gives full sunset and sunHeight 1 gives full day. For
+            // example, sunHeight 0.25 gives 75% sunset. Planet and BackPlane reuse the B colours of
+            // BackGround and Build1.
+            ChangeMaterialColor(Planet, "_ColorA", myColors["BackGroundSunSetB"], myColors["BackGroundSunDayB"], 1-sunHeight);
+            ChangeMaterialColor(Background, "_ColorA", myColors["BackGroundSunSetA"], myColors["BackGroundSunDayA"], 1-sunHeight);
+            ChangeMaterialColor(Background, "_ColorB", myColors["BackGroundSunSetB"], myColors["BackGroundSunDayB"], 1-sunHeight);
+            ChangeMaterialColor(BackPlane, "_ColorA", myColors["Build1SunSetB"], myColors["Build1SunDayB"], 1-sunHeight);
+            ChangeMaterialColor(Build1, "_ColorA", myColors["Build1SunSetA"], myColors["Build1SunDayA"], 1-sunHeight);
+            ChangeMaterialColor(Build1, "_ColorB", myColors["Build1SunSetB"], myColors["Build1SunDayB"], 1-sunHeight);
+            ChangeMaterialColor(Build2, "_ColorA", myColors["Build2SunSetA"], myColors["Build2SunDayA"], 1-sunHeight);
+            ChangeMaterialColor(Build2, "_ColorB", myColors["Build2SunSetB"], myColors["Build2SunDayB"], 1-sunHeight);
+            ChangeMaterialColor(Build3, "_ColorA", myColors["Build3SunSetA"], myColors["Build3SunDayA"], 1-sunHeight);
+            ChangeMaterialColor(Build3, "_ColorB", myColors["Build3SunSetB"], myColors["Build3SunDayB"], 1-sunHeight);
+            ChangeMaterialColor(Nuvola1, "_ColorA", myColors["Nuvola1SunSetA"], myColors["Nuvola1SunDayA"], 1-sunHeight);
+            ChangeMaterialColor(Nuvola1, "_ColorB", myColors["Nuvola1SunSetB"], myColors["Nuvola1SunDayB"], 1-sunHeight);
+            ChangeMaterialColor(Nuvola2, "_ColorA", myColors["Nuvola2SunSetA"], myColors["Nuvola2SunDayA"], 1-sunHeight);
+            ChangeMaterialColor(Nuvola2, "_ColorB", myColors["Nuvola2SunSetB"], myColors["Nuvola2SunDayB"], 1-sunHeight);
+            ChangeMaterialColor(Nuvola3, "_ColorA", myColors["Nuvola3SunSetA"], myColors["Nuvola3SunDayA"], 1-sunHeight);
+            ChangeMaterialColor(Nuvola3, "_ColorB", myColors["Nuvola3SunSetB"], myColors["Nuvola3SunDayB"], 1-sunHeight);
+            ChangeMaterialColor(SunBackShine, "_ColorA", myColors["SunBackShineSunSetA"], myColors["SunBackShineSunDayA"], 1-sunHeight);
+            ChangeMaterialColor(SunBackShine, "_ColorB", myColors["SunBackShineSunSetB"], myColors["SunBackShineSunDayB"], 1-sunHeight);
+            ChangeMaterialColor(SunDownShine, "_ColorA", myColors["SunDownShineSunSetA"], myColors["SunDownShineSunDayA"], 1-sunHeight);
+            ChangeMaterialColor(SunDownShine, "_ColorB", myColors["SunDownShineSunSetB"], myColors["SunDownShineSunDayB"], 1-sunHeight);
+            ChangeMaterialColor(SunDownFlare, "_ColorA", myColors["SunDownFlareSunSetA"], myColors["SunDownFlareSunDayA"], 1-sunHeight);
+            ChangeMaterialColor(SunDownFlare, "_ColorB", myColors["SunDownFlareSunSetB"], myColors["SunDownFlareSunDayB"], 1-sunHeight);
+            ChangeMaterialColor(SunBackFlow, "_ColorA", myColors["SunBackFlowSunSetA"], myColors["SunBackFlowSunDayA"], 1-sunHeight);
+            ChangeMaterialColor(SunBackFlow, "_ColorB", myColors["SunBackFlowSunSetB"], myColors["SunBackFlowSunDayB"], 1-sunHeight);
+            ChangeMaterialColor(SunBackFlare, "_ColorA", myColors["SunBackFlareSunSetA"], myColors["SunBackFlareSunDayA"], 1-sunHeight);
+            ChangeMaterialColor(SunBackFlare, "_ColorB", myColors["SunBackFlareSunSetB"], myColors["SunBackFlareSunDayB"], 1-sunHeight);
+            // Doubled rate: at sunHeight 0.75, t is 0.5. Since Lerp clamps t, this stays fully at
+            // sunset colour for any sunHeight at or below 0.5.
+            ChangeMaterialColor(SunDownFlow, "_ColorA", myColors["SunDownFlowSunSetA"], myColors["SunDownFlowSunDayA"], (1-sunHeight)*2);
+            ChangeMaterialColor(SunDownFlow, "_ColorB", myColors["SunDownFlowSunSetB"], myColors["SunDownFlowSunDayB"], (1-sunHeight)*2);
+            ChangeMaterialColor(SunDownRing, "_ColorA", myColors["SunDownRingSunSetA"], myColors["SunDownRingSunDayA"], 1-sunHeight);
+            ChangeMaterialColor(SunDownRing, "_ColorB", myColors["SunDownRingSunSetB"], myColors["SunDownRingSunDayB"], 1-sunHeight);
         }
 
         // Sun below this object by at most 1 unit.
-        if (time < 0 && time >= -1)
+        if (sunHeight < 0 && sunHeight >= -1)
         {
             // The back glow is hidden while the sun is below the horizon.
             SunBackFlow.SetActive(false);
-            // t = -time, so time -1 gives full night and time 0 gives sunset. For example, time
-            // -0.4 gives 40% night.
-            ChangeMaterialColor(Planet, "_ColorA", myColors["BackGroundSunNightB"], myColors["BackGroundSunSetB"], -1 * time);
-            ChangeMaterialColor(Background, "_ColorA", myColors["BackGroundSunNightA"], myColors["BackGroundSunSetA"], -1 * time);
-            ChangeMaterialColor(Background, "_ColorB", myColors["BackGroundSunNightB"], myColors["BackGroundSunSetB"], -1 * time);
-            ChangeMaterialColor(BackPlane, "_ColorA", myColors["Build1SunNightB"], myColors["Build1SunSetB"], -1 * time);
-            ChangeMaterialColor(Build1, "_ColorA", myColors["Build1SunNightA"], myColors["Build1SunSetA"], -1 * time);
-            ChangeMaterialColor(Build1, "_ColorB", myColors["Build1SunNightB"], myColors["Build1SunSetB"], -1 * time);
-            ChangeMaterialColor(Build2, "_ColorA", myColors["Build2SunNightA"], myColors["Build2SunSetA"], -1 * time);
-            ChangeMaterialColor(Build2, "_ColorB", myColors["Build2SunNightB"], myColors["Build2SunSetB"], -1 * time);
-            ChangeMaterialColor(Build3, "_ColorA", myColors["Build3SunNightA"], myColors["Build3SunSetA"], -1 * time);
-            ChangeMaterialColor(Build3, "_ColorB", myColors["Build3SunNightB"], myColors["Build3SunSetB"], -1 * time);
-            ChangeMaterialColor(Nuvola1, "_ColorA", myColors["Nuvola1SunNightA"], myColors["Nuvola1SunSetA"], -1 * time);
-            ChangeMaterialColor(Nuvola1, "_ColorB", myColors["Nuvola1SunNightB"], myColors["Nuvola1SunSetB"], -1 * time);
-            ChangeMaterialColor(Nuvola2, "_ColorA", myColors["Nuvola2SunNightA"], myColors["Nuvola2SunSetA"], -1 * time);
-            ChangeMaterialColor(Nuvola2, "_ColorB", myColors["Nuvola2SunNightB"], myColors["Nuvola2SunSetB"], -1 * time);
-            ChangeMaterialColor(Nuvola3, "_ColorA", myColors["Nuvola3SunNightA"], myColors["Nuvola3SunSetA"], -1 * time);
-            ChangeMaterialColor(Nuvola3, "_ColorB", myColors["Nuvola3SunNightB"], myColors["Nuvola3SunSetB"], -1 * time);
-            ChangeMaterialColor(SunBackShine, "_ColorA", myColors["SunBackShineSunNightA"], myColors["SunBackShineSunSetA"], -1 * time);
-            ChangeMaterialColor(SunBackShine, "_ColorB", myColors["SunBackShineSunNightB"], myColors["SunBackShineSunSetB"], -1 * time);
-            ChangeMaterialColor(SunDownShine, "_ColorA", myColors["SunDownShineSunNightA"], myColors["SunDownShineSunSetA"], -1 * time);
-            ChangeMaterialColor(SunDownShine, "_ColorB", myColors["SunDownShineSunNightB"], myColors["SunDownShineSunSetB"], -1 * time);
-            // Doubled rate: fully night from time -0.5 downward.
-            ChangeMaterialColor(SunDownFlare, "_ColorA", myColors["SunDownFlareSunNightA"], myColors["SunDownFlareSunSetA"], -1 * time*2);
-            ChangeMaterialColor(SunDownFlare, "_ColorB", myColors["SunDownFlareSunNightB"], myColors["SunDownFlareSunSetB"], -1 * time*2);
-            ChangeMaterialColor(SunBackFlow, "_ColorA", myColors["SunBackFlowSunNightA"], myColors["SunBackFlowSunSetA"], -1 * time);
-            ChangeMaterialColor(SunBackFlow, "_ColorB", myColors["SunBackFlowSunNightB"], myColors["SunBackFlowSunSetB"], -1 * time);
-            ChangeMaterialColor(SunBackFlare, "_ColorA", myColors["SunBackFlareSunNightA"], myColors["SunBackFlareSunSetA"], -1 * time);
-            ChangeMaterialColor(SunBackFlare, "_ColorB", myColors["SunBackFlareSunNightB"], myColors["SunBackFlareSunSetB"], -1 * time);
-            ChangeMaterialColor(SunDownFlow, "_ColorA", myColors["SunDownFlowSunNightA"], myColors["SunDownFlowSunSetA"], -1 * time);
-            ChangeMaterialColor(SunDownFlow, "_ColorB", myColors["SunDownFlowSunNightB"], myColors["SunDownFlowSunSetB"], -1 * time);
-            // Doubled rate: fully night from time -0.5 downward.
-            ChangeMaterialColor(SunDownRing, "_ColorA", myColors["SunDownRingSunNightA"], myColors["SunDownRingSunSetA"], -1*time*2);
-            ChangeMaterialColor(SunDownRing, "_ColorB", myColors["SunDownRingSunNightB"], myColors["SunDownRingSunSetB"], -1*time*2);
+            // t = -sunHeight, so sunHeight -1 gives full night and sunHeight 0 gives sunset. For
+            // example, sunHeight -0.4 gives 40% night.
+            ChangeMaterialColor(Planet, "_ColorA", myColors["BackGroundSunNightB"], myColors["BackGroundSunSetB"], -1 * sunHeight);
+            ChangeMaterialColor(Background, "_ColorA", myColors["BackGroundSunNightA"], myColors["BackGroundSunSetA"], -1 * sunHeight);
+            ChangeMaterialColor(Background, "_ColorB", myColors["BackGroundSunNightB"], myColors["BackGroundSunSetB"], -1 * sunHeight);
+            ChangeMaterialColor(BackPlane, "_ColorA", myColors["Build1SunNightB"], myColors["Build1SunSetB"], -1 * sunHeight);
+            ChangeMaterialColor(Build1, "_ColorA", myColors["Build1SunNightA"], myColors["Build1SunSetA"], -1 * sunHeight);
+            ChangeMaterialColor(Build1, "_ColorB", myColors["Build1SunNightB"], myColors["Build1SunSetB"], -1 * sunHeight);
+            ChangeMaterialColor(Build2, "_ColorA", myColors["Build2SunNightA"], myColors["Build2SunSetA"], -1 * sunHeight);
+            ChangeMaterialColor(Build2, "_ColorB", myColors["Build2SunNightB"], myColors["Build2SunSetB"], -1 * sunHeight);
+            ChangeMaterialColor(Build3, "_ColorA", myColors["Build3SunNightA"], myColors["Build3SunSetA"], -1 * sunHeight);
+            ChangeMaterialColor(Build3, "_ColorB", myColors["Build3SunNightB"], myColors["Build3SunSetB"], -1 * sunHeight);
+            ChangeMaterialColor(Nuvola1, "_ColorA", myColors["Nuvola1SunNightA"], myColors["Nuvola1SunSetA"], -1 * sunHeight);
+            ChangeMaterialColor(Nuvola1, "_ColorB", myColors["Nuvola1SunNightB"], myColors["Nuvola1SunSetB"], -1 * sunHeight);
+            ChangeMaterialColor(Nuvola2, "_ColorA", myColors["Nuvola2SunNightA"], myColors["Nuvola2SunSetA"], -1 * sunHeight);
+            ChangeMaterialColor(Nuvola2, "_ColorB", myColors["Nuvola2SunNightB"], myColors["Nuvola2SunSetB"], -1 * sunHeight);
+            ChangeMaterialColor(Nuvola3, "_ColorA", myColors["Nuvola3SunNightA"], myColors["Nuvola3SunSetA"], -1 * sunHeight);
+            ChangeMaterialColor(Nuvola3, "_ColorB", myColors["Nuvola3SunNightB"], myColors["Nuvola3SunSetB"], -1 * sunHeight);
+            ChangeMaterialColor(SunBackShine, "_ColorA", myColors["SunBackShineSunNightA"], myColors["SunBackShineSunSetA"], -1 * sunHeight);
+            ChangeMaterialColor(SunBackShine, "_ColorB", myColors["SunBackShineSunNightB"], myColors["SunBackShineSunSetB"], -1 * sunHeight);
+            ChangeMaterialColor(SunDownShine, "_ColorA", myColors["SunDownShineSunNightA"], myColors["SunDownShineSunSetA"], -1 * sunHeight);
+            ChangeMaterialColor(SunDownShine, "_ColorB", myColors["SunDownShineSunNightB"], myColors["SunDownShineSunSetB"], -1 * sunHeight);
+            // Doubled rate: fully night from sunHeight -0.5 downward.
+            ChangeMaterialColor(SunDownFlare, "_ColorA", myColors["SunDownFlareSunNightA"], myColors["SunDownFlareSunSetA"], -1 * sunHeight*2);
+            ChangeMaterialColor(SunDownFlare, "_ColorB", myColors["SunDownFlareSunNightB"], myColors["SunDownFlareSunSetB"], -1 * sunHeight*2);
+            ChangeMaterialColor(SunBackFlow, "_ColorA", myColors["SunBackFlowSunNightA"], myColors["SunBackFlowSunSetA"], -1 * sunHeight);
+            ChangeMaterialColor(SunBackFlow, "_ColorB", myColors["SunBackFlowSunNightB"], myColors["SunBackFlowSunSetB"], -1 * sunHeight);
+            ChangeMaterialColor(SunBackFlare, "_ColorA", myColors["SunBackFlareSunNightA"], myColors["SunBackFlareSunSetA"], -1 * sunHeight);
+            ChangeMaterialColor(SunBackFlare, "_ColorB", myColors["SunBackFlareSunNightB"], myColors["SunBackFlareSunSetB"], -1 * sunHeight);
+            ChangeMaterialColor(SunDownFlow, "_ColorA", myColors["SunDownFlowSunNightA"], myColors["SunDownFlowSunSetA"], -1 * sunHeight);
+            ChangeMaterialColor(SunDownFlow, "_ColorB", myColors["SunDownFlowSunNightB"], myColors["SunDownFlowSunSetB"], -1 * sunHeight);
+            // Doubled rate: fully night from sunHeight -0.5 downward.
+            ChangeMaterialColor(SunDownRing, "_ColorA", myColors["SunDownRingSunNightA"], myColors["SunDownRingSunSetA"], -1*sunHeight*2);
+            ChangeMaterialColor(SunDownRing, "_ColorB", myColors["SunDownRingSunNightB"], myColors["SunDownRingSunSetB"], -1*sunHeight*2);
         }
     }
     /// <summary>
