@@ -24,7 +24,7 @@ public class CloneBehaviour : MonoBehaviour
     float movimentoCasuale;
     public bool movePermition;
     [SerializeField] float minimamHeight;
-    PadController myPadContoller;
+    PadController myPadController;
     /// <summary>
     /// Three jump slots. dy is the vertical speed per slot and floatLift is the glide lift per slot.
     /// </summary>
@@ -39,7 +39,7 @@ public class CloneBehaviour : MonoBehaviour
         dy = new float[3];
         floatLift = new float[3];
         this.transform.position = new Vector3(transform.position.x, transform.position.y+1, transform.position.z);
-        myPadContoller = GameObject.FindGameObjectWithTag("PadController").GetComponent<PadController>();
+        myPadController = GameObject.FindGameObjectWithTag("PadController").GetComponent<PadController>();
         myGameController = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
         // An x 1000 units ahead marks a slot as idle, since Salto fires only on reaching it.
         jumpPosition = new float[] { transform.position.x + 1000, transform.position.x + 1000, transform.position.x + 1000 };
@@ -142,7 +142,7 @@ public class CloneBehaviour : MonoBehaviour
     }
     private void FixedUpdate()
     {
-        if (myPadContoller.downTouch && jumpCheck && myGameController.cloneManager && myGameController.ground)
+        if (myPadController.downTouch && jumpCheck && myGameController.cloneManager && myGameController.ground)
         {
 
             // jumpConta cycles 0, 1, 2, 0, so a fourth queued jump overwrites the first.
@@ -169,13 +169,13 @@ public class CloneBehaviour : MonoBehaviour
                 movimentoCasuale = 0;
             }
         }
-        if (myPadContoller.downTouch && floatCheck && !myGameController.cloneManager && !myGameController.ground && jumpConta <= 2)
+        if (myPadController.downTouch && floatCheck && !myGameController.cloneManager && !myGameController.ground && jumpConta <= 2)
         {
             floatPosition[jumpConta] = transform.position.x;
         }    
         // While the leader is held airborne, the glide end follows it. Clones already ahead of it
         // glide directly.
-        if (myPadContoller.downTouch && floatCheck && myGameController.cloneManager && !myGameController.ground)
+        if (myPadController.downTouch && floatCheck && myGameController.cloneManager && !myGameController.ground)
         {
             if (jumpConta <= 2)
             {
@@ -204,7 +204,7 @@ public class CloneBehaviour : MonoBehaviour
         Floating(1);
         Floating(2);
         // Releasing the touch rearms jumping, so a held touch starts only one jump.
-        if (!myPadContoller.downTouch)
+        if (!myPadController.downTouch)
         {
             jumpCheck = true;
             floatCheck = false;

@@ -59,7 +59,7 @@ public class GameController : MonoBehaviour
     public int contaCervelli;
 
 
-    PadController myPadContoller;
+    PadController myPadController;
 
  
 
@@ -92,7 +92,7 @@ public class GameController : MonoBehaviour
 
             // The leader is re-chosen only on a down touch, when it has been destroyed, or when it
             // is not the first clone.
-            if (myPadContoller.downTouch||!cloneManager|| cloneManager != cloni[0])
+            if (myPadController.downTouch||!cloneManager|| cloneManager != cloni[0])
             {
                 if (cloni[0] && cloni[0].GetComponent<CloneBehaviour>().grounded)
                 {
@@ -209,7 +209,7 @@ public class GameController : MonoBehaviour
         }
 
         // Found by tag, so a scene object tagged PadController must exist before the run starts.
-        myPadContoller = GameObject.FindGameObjectWithTag("PadController").GetComponent<PadController>();
+        myPadController = GameObject.FindGameObjectWithTag("PadController").GetComponent<PadController>();
 
         transform.position = new Vector3(transform.position.x, transform.position.y, 0);
         // A new array drops references from any earlier run; conta itself is not reset here.
